@@ -1,0 +1,55 @@
+namespace PromoNet.Tests {
+    using System;
+    using System.IO;
+    using System.Web;
+    using Xunit;
+
+    public class OmnitureUrlProcessorTests {
+        [Fact]
+        public void DefaultPageIsReportedUnderItsFolderWithEmptyLevelsFilled() {
+            OmnitureUrlProcessor data = new OmnitureUrlProcessor("/promos/Acme/Summer/default.aspx?x=1");
+
+            Assert.Equal("promos/Acme/Summer/default.aspx", data.RequestPath);
+            Assert.Equal("promos", data.Channel);
+            Assert.Equal("promos:acme", data.Prop1);
+            Assert.Equal("promos:acme:summer", data.Prop2);
+            Assert.Equal("promos:acme:summer", data.Prop3);
+            Assert.Equal("promos:acme:summer", data.Prop22);
+            Assert.Equal("promos:acme:summer", data.Prop23);
+            Assert.Equal("promos:acme:summer", data.Prop24);
+            Assert.Equal("promos:acme:summer", data.PageName);
+        }
+
+        [Fact]
+        public void OtherPageKeepsItsNameWithoutTheExtension() {
+            OmnitureUrlProcessor data = new OmnitureUrlProcessor("/promos/acme/rules.html");
+
+            Assert.Equal("promos:acme", data.Prop1);
+            Assert.Equal("promos:acme:rules", data.Prop2);
+            Assert.Equal("promos:acme:rules", data.PageName);
+        }
+
+        [Fact]
+        public void MoreThanEightLevelsThrow() {
+            Assert.Throws<InvalidOperationException>(() => new OmnitureUrlProcessor("/a/b/c/d/e/f/g/h/i.aspx"));
+        }
+
+        [Fact]
+        public void RenderWritesTheScriptBlockAndTheCallOnlyWhenAsked() {
+            OmnitureUrlProcessor data = new OmnitureUrlProcessor("/promos/acme/default.aspx");
+
+            string withCall = Render(data, true);
+            Assert.StartsWith("<script type=\"text/javascript\">", withCall);
+            Assert.Contains("s.prop1 = 'promos:acme';", withCall);
+            Assert.Contains("s.t()", withCall);
+            Assert.EndsWith("</script>", withCall);
+            Assert.DoesNotContain("s.t()", Render(data, false));
+        }
+
+        private static string Render(OmnitureUrlProcessor data, bool makeCall) {
+            StringWriter output = new StringWriter();
+            data.Render(new HttpResponse(output), makeCall);
+            return output.ToString();
+        }
+    }
+}
