@@ -38,15 +38,16 @@ namespace PromoNet {
         }
 
         /// <summary>
-        /// Returns null when the body deserializes to a different type; the response stream is not
-        /// closed here.
+        /// Returns null when the body deserializes to a different type.
         /// </summary>
         protected TType Deserialize<TType>(WebResponse response) where TType : class{
             Type responseType = typeof(TType);
             XmlSerializer reader = new XmlSerializer(responseType);
 
-            TType serviceResponse = reader.Deserialize(response.GetResponseStream()) as TType;
-            return serviceResponse;
+            using (response) {
+                TType serviceResponse = reader.Deserialize(response.GetResponseStream()) as TType;
+                return serviceResponse;
+            }
         }
 
         /// <summary>

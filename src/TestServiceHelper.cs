@@ -31,20 +31,20 @@ namespace PromoNet {
 		}
 
 		/// <summary>
-		/// Only the response is awaited; its body is discarded and never closed.
+		/// Only the response is awaited; its body is discarded.
 		/// </summary>
 		public void SetDateTime(int daysAhead) {
             string path = this.GetServicePath() + "/setdate/" + daysAhead;
 			WebRequest request = this.CreateRequest(path);
 
-			request.GetResponse();
+			request.GetResponse().Close();
 		}
 
 		public void ClearDatabase() {
             string path = this.GetServicePath() + "/clear";
             WebRequest request = this.CreateRequest(path);
 
-		    request.GetResponse();
+		    request.GetResponse().Close();
 		}
 
 		public ContestEntry GetEntry(int entryId) {
@@ -60,7 +60,7 @@ namespace PromoNet {
             request.Method = "POST";
             request.ContentLength = 0;
 
-            request.GetResponse();
+            request.GetResponse().Close();
         }
 
         public Poll CreatePoll(string name) {
