@@ -1,8 +1,16 @@
 #!/usr/bin/env bash
-# Builds PromoNet and its tests, runs every test under Mono, and prints "N passed, N failed".
+# Builds PromoNet, its tests and the stand-in service, starts the service, runs every test under
+# Mono, and prints "N passed, N failed".
 set -u
 cd "$(dirname "$0")"
 dotnet build tests/PromoNet.Tests -c Release -v quiet -nologo || exit 1
+dotnet build stubs/PromoNetService -c Release -v quiet -nologo || exit 1
+
+# The service tests talk to the stand-in PromoNet service.
+mono stubs/PromoNetService/bin/Release/net48/PromoNetService.exe &
+service=$!
+trap 'kill $service' EXIT
+for i in $(seq 60); do curl -s -o /dev/null http://127.0.0.1:8791/ && break; sleep 0.5; done
 
 results=$(mktemp)
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')

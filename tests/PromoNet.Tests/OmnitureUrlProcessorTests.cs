@@ -36,20 +36,34 @@ namespace PromoNet.Tests {
 
         [Fact]
         public void RenderWritesTheScriptBlockAndTheCallOnlyWhenAsked() {
-            OmnitureUrlProcessor data = new OmnitureUrlProcessor("/promos/acme/default.aspx");
-
-            string withCall = Render(data, true);
+            string withCall = Render(true);
             Assert.StartsWith("<script type=\"text/javascript\">", withCall);
             Assert.Contains("s.prop1 = 'promos:acme';", withCall);
             Assert.Contains("s.t()", withCall);
             Assert.EndsWith("</script>", withCall);
-            Assert.DoesNotContain("s.t()", Render(data, false));
+            Assert.DoesNotContain("s.t()", Render(false));
         }
 
-        private static string Render(OmnitureUrlProcessor data, bool makeCall) {
+        /// <summary>
+        /// Under Mono, a response made outside a web host hides this assembly's appSettings from
+        /// the service helpers, so the render runs in an application domain of its own.
+        /// </summary>
+        private static string Render(bool makeCall) {
+            AppDomain domain = AppDomain.CreateDomain("render", null, AppDomain.CurrentDomain.SetupInformation);
+            try {
+                domain.SetData("makeCall", makeCall);
+                domain.DoCallBack(RenderInDomain);
+                return (string)domain.GetData("output");
+            } finally {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static void RenderInDomain() {
             StringWriter output = new StringWriter();
-            data.Render(new HttpResponse(output), makeCall);
-            return output.ToString();
+            OmnitureUrlProcessor data = new OmnitureUrlProcessor("/promos/acme/default.aspx");
+            data.Render(new HttpResponse(output), (bool)AppDomain.CurrentDomain.GetData("makeCall"));
+            AppDomain.CurrentDomain.SetData("output", output.ToString());
         }
     }
 }
