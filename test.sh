@@ -1,16 +1,15 @@
 #!/usr/bin/env bash
-# Builds PromoNet, its tests and the stand-in service, starts the service, runs every test under
-# Mono, and prints "N passed, N failed".
+# Builds PromoNet and its tests, starts the example site with the stand-in service
+# (example/start.sh), runs every test under Mono, and prints "N passed, N failed".
 set -u
 cd "$(dirname "$0")"
 dotnet build tests/PromoNet.Tests -c Release -v quiet -nologo || exit 1
-dotnet build stubs/PromoNetService -c Release -v quiet -nologo || exit 1
 
-# The service tests talk to the stand-in PromoNet service.
-mono stubs/PromoNetService/bin/Release/net48/PromoNetService.exe &
-service=$!
-trap 'kill $service' EXIT
-for i in $(seq 60); do curl -s -o /dev/null http://127.0.0.1:8791/ && break; sleep 0.5; done
+# The service and site tests talk to the example site and the stand-in service that it starts.
+example/start.sh &
+site=$!
+trap 'kill $site; wait $site' EXIT
+for i in $(seq 120); do curl -sf -o /dev/null http://127.0.0.1:8790/Default.aspx && break; sleep 1; done
 
 results=$(mktemp)
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')

@@ -16,6 +16,10 @@ namespace PromoNet {
         protected override void OnLoad(EventArgs e) {
             base.OnLoad(e);
 
+            // Items are added on every load, so those that view state restored on a postback go
+            // first, and the posted selection with them.
+            this.Items.Clear();
+
             // The control's Text becomes the placeholder, with value "" so a missing selection
             // posts empty.
             string originalText = this.Text;
@@ -23,8 +27,6 @@ namespace PromoNet {
                 originalText = "Select One";
             }
 
-            // Items are added on every load, including postbacks, so view state can hold earlier
-            // items as well.
             this.Items.Add(new ListItem(originalText, ""));
 
             // Calls the remote service on every page load; a failure there throws out of OnLoad.

@@ -1,0 +1,1 @@
+var exampleSite = "PromoNet example site";
