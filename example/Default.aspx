@@ -38,6 +38,7 @@
 <!DOCTYPE html>
 <html>
 <head>
+    <meta charset="utf-8" />
     <title><%= HttpUtility.HtmlEncode(this.CurrentPromotion.PromoName) %></title>
     <script type="text/javascript" src="scripts.pnx?files=res:s_code.js&amp;example.js"></script>
 </head>
