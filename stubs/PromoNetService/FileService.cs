@@ -18,7 +18,9 @@ namespace PromoNet.Stubs {
 
         public FileRef Delete(string site, string application, string subdir, string filename, string extension) {
             FileRef reference = this.GetFile(site, application, subdir, filename, extension);
-            Store.Files.Remove(reference.Location ?? string.Empty);
+            if (reference.StatusCode == 200) {
+                Store.Files.Remove(reference.Location);
+            }
             return reference;
         }
 
