@@ -27,9 +27,8 @@ namespace PromoNet {
         }
 
         public FileRef Delete(String site, String application, String subdir, String filename) {
-            // Throws if filename has no extension, because Substring(1) needs the dot. Example:
-            // "logo.png" gives "png".
-            string extension = Path.GetExtension(filename).Substring(1);
+            // "logo.png" gives "png"; a filename without an extension gives "".
+            string extension = Path.GetExtension(filename).TrimStart('.');
             string format = "{0}/files/{1}/{2}/{3}/{4}/{5}";
 
             string path = string.Format(format,
@@ -50,7 +49,7 @@ namespace PromoNet {
         }
 
         public FileRef GetFile(String site, String application, String subdir, String filename) {
-            string extension = Path.GetExtension(filename).Substring(1);
+            string extension = Path.GetExtension(filename).TrimStart('.');
             string format = "{0}/files/{1}/{2}/{3}/{4}/{5}";
 
             string path = string.Format(format,

@@ -136,7 +136,7 @@ namespace PromoNet
 		/// <param name="prefixValue">The value of the preceding path item.</param>
 		private string EnsureProperty(string prop, string prefixValue)
 		{
-			string append = string.Empty;
+			string append = prop;
 
 			if (string.IsNullOrEmpty(prop))
 				append = prefixValue; // Nothing in this entry -- place the prefix value instead.
@@ -167,14 +167,14 @@ namespace PromoNet
 		{
 			StringBuilder returnValue = new StringBuilder();
 
-			returnValue.AppendFormat("s.channel = '{0}';{1}", this.Channel, Environment.NewLine);
-			returnValue.AppendFormat("s.prop1 = '{0}';{1}", this.Prop1, Environment.NewLine);
-			returnValue.AppendFormat("s.prop2 = '{0}';{1}", this.Prop2, Environment.NewLine);
-			returnValue.AppendFormat("s.prop3 = '{0}';{1}", this.Prop3, Environment.NewLine);
-			returnValue.AppendFormat("s.prop22 = '{0}';{1}", this.Prop22, Environment.NewLine);
-			returnValue.AppendFormat("s.prop23 = '{0}';{1}", this.Prop23, Environment.NewLine);
-			returnValue.AppendFormat("s.prop24 = '{0}';{1}", this.Prop24, Environment.NewLine);
-			returnValue.AppendFormat("s.pageName = '{0}';{1}", this.PageName, Environment.NewLine);
+			returnValue.AppendFormat("s.channel = '{0}';{1}", HttpUtility.JavaScriptStringEncode(this.Channel), Environment.NewLine);
+			returnValue.AppendFormat("s.prop1 = '{0}';{1}", HttpUtility.JavaScriptStringEncode(this.Prop1), Environment.NewLine);
+			returnValue.AppendFormat("s.prop2 = '{0}';{1}", HttpUtility.JavaScriptStringEncode(this.Prop2), Environment.NewLine);
+			returnValue.AppendFormat("s.prop3 = '{0}';{1}", HttpUtility.JavaScriptStringEncode(this.Prop3), Environment.NewLine);
+			returnValue.AppendFormat("s.prop22 = '{0}';{1}", HttpUtility.JavaScriptStringEncode(this.Prop22), Environment.NewLine);
+			returnValue.AppendFormat("s.prop23 = '{0}';{1}", HttpUtility.JavaScriptStringEncode(this.Prop23), Environment.NewLine);
+			returnValue.AppendFormat("s.prop24 = '{0}';{1}", HttpUtility.JavaScriptStringEncode(this.Prop24), Environment.NewLine);
+			returnValue.AppendFormat("s.pageName = '{0}';{1}", HttpUtility.JavaScriptStringEncode(this.PageName), Environment.NewLine);
 			returnValue.Append("if (typeof (_preProcessOmniture) != \"undefined\") { _preProcessOmniture(s.prop1); }");
 
 			return returnValue.ToString();

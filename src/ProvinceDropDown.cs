@@ -17,7 +17,8 @@ namespace PromoNet {
             base.OnLoad(e);
 
             // Items are added on every load, so those that view state restored on a postback go
-            // first, and the posted selection with them.
+            // first; the posted selection is set again on the new items below.
+            string selectedValue = this.SelectedValue;
             this.Items.Clear();
 
             // The control's Text becomes the placeholder, with value "" so a missing selection
@@ -35,6 +36,10 @@ namespace PromoNet {
 
             foreach (ProvinceDefinition item in definitions) {
                 this.Items.Add(new ListItem(item.Name, item.Id.ToString()));
+            }
+            ListItem selected = this.Items.FindByValue(selectedValue);
+            if (selectedValue.Length > 0 && selected != null) {
+                selected.Selected = true;
             }
 
             // English keys must match the service's province names exactly; names missing here
@@ -74,6 +79,9 @@ namespace PromoNet {
             writer.RenderBeginTag(HtmlTextWriterTag.Select);
 
             foreach (ListItem item in this.Items) {
+                if (item.Selected) {
+                    writer.AddAttribute(HtmlTextWriterAttribute.Selected, "selected");
+                }
                 this.RenderOption(writer, item.Text, item.Value);
             }
 

@@ -22,9 +22,8 @@ namespace PromoNet {
 
 		public Promotion CreateCustomField(int promoId, int type, String name, Boolean isRequired) {
 			string format = "{0}/promos/createfield/{1}/{2}/{3}/{4}";
-			// name is not URL-encoded, so slashes or reserved characters in it change the path;
 			// isRequired formats as "True" or "False".
-			string path = string.Format(format, this.GetServicePath(), promoId, type, name, isRequired);
+			string path = string.Format(format, this.GetServicePath(), promoId, type, Uri.EscapeDataString(name), isRequired);
 			WebRequest request = this.CreateRequest(path);
             
 			return this.Deserialize<Promotion>(request.GetResponse());

@@ -25,7 +25,7 @@ namespace PromoNet.Stubs {
         }
 
         public FileRef GetFile(string site, string application, string subdir, string filename, string extension) {
-            FileRef reference = Reference(site, application, subdir, filename + "." + extension);
+            FileRef reference = Reference(site, application, subdir, extension.Length > 0 ? filename + "." + extension : filename);
             return Store.Files.ContainsKey(reference.Location) ? reference : Store.Fail<FileRef>(404, "No file " + reference.Location);
         }
 

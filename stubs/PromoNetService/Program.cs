@@ -61,7 +61,7 @@ namespace PromoNet.Stubs {
         private static object Answer(HttpListenerRequest request, string basePath) {
             // Segments are URL-decoded; a poll name is decoded once more below, since the client's
             // Uri escapes the '%' of UrlEncodeUnicode's %uXXXX escapes.
-            string[] p = request.RawUrl.Split('?')[0].Substring(basePath.Length).Trim('/').Split('/').Select(HttpUtility.UrlDecode).ToArray();
+            string[] p = request.RawUrl.Split('?')[0].Substring(basePath.Length).TrimStart('/').Split('/').Select(HttpUtility.UrlDecode).ToArray();
             switch (request.HttpMethod + " " + p[0] + "/" + p[1]) {
                 case "GET contestservice.svc/promos": return Contest.GetPromotion(p[2]);
                 case "GET contestservice.svc/provinces": return Contest.GetProvinces();

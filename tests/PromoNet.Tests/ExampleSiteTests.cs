@@ -94,6 +94,7 @@ namespace PromoNet.Tests {
             string page = PostEntry("", "30");
 
             Assert.Contains("email: email is required.", page);
+            Assert.Contains("<option selected=\"selected\" value=\"11\">", page);
             Assert.Matches("<option value=\"\">\\s*Select One\\s*</option>", page);
             Assert.Equal(14, Options(page));
         }

@@ -17,6 +17,10 @@ namespace PromoNet.Tests {
             Assert.Equal(uploaded.Location, files.GetFile("acme", "summer", "images/logos", "logo.png").Location);
             Assert.Equal(200, files.Delete("acme", "summer", "images/logos", "logo.png").StatusCode);
             Assert.Equal(404, files.GetFile("acme", "summer", "images/logos", "logo.png").StatusCode);
+
+            files.Upload("acme", "summer", "docs", "README", data, false);
+            Assert.Equal("/acme/summer/docs/README", files.GetFile("acme", "summer", "docs", "README").Location);
+            Assert.Equal(200, files.Delete("acme", "summer", "docs", "README").StatusCode);
         }
     }
 }

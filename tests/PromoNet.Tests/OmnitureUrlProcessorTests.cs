@@ -30,6 +30,13 @@ namespace PromoNet.Tests {
         }
 
         [Fact]
+        public void QuotesInThePathStayInsideTheScriptStrings() {
+            string script = new OmnitureUrlProcessor("/promos/o'neil/default.aspx").ToString();
+
+            Assert.Contains("s.prop1 = 'promos:o\\u0027neil';", script);
+        }
+
+        [Fact]
         public void MoreThanEightLevelsThrow() {
             Assert.Throws<InvalidOperationException>(() => new OmnitureUrlProcessor("/a/b/c/d/e/f/g/h/i.aspx"));
         }
