@@ -31,9 +31,9 @@ namespace PromoNet {
                 XmlSerializer xmlSer = new XmlSerializer(instance.GetType());
                 xmlSer.Serialize(sw, instance);
 
-                XmlDocument xmlSNode = new XmlDocument();
-                xmlSNode.LoadXml(sw.GetStringBuilder().ToString());
-                return xmlSNode.DocumentElement.OuterXml;
+                XmlDocument document = new XmlDocument();
+                document.LoadXml(sw.GetStringBuilder().ToString());
+                return document.DocumentElement.OuterXml;
             }
         }
 

@@ -9,8 +9,8 @@ namespace PromoNet {
             XmlElement element = document.CreateElement(name);
             // Content is name-encoded before being wrapped, so Decode must reverse it; any reader
             // of this XML has to decode it too.
-            XmlCDataSection xmlcdatax =  document.CreateCDataSection(XmlConvert.EncodeLocalName(content));
-            element.AppendChild(xmlcdatax);
+            XmlCDataSection cdata = document.CreateCDataSection(XmlConvert.EncodeLocalName(content));
+            element.AppendChild(cdata);
 
             return element;
         }

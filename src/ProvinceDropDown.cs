@@ -88,7 +88,7 @@ namespace PromoNet {
             writer.RenderEndTag();
         }
 
-        private void RenderOption(HtmlTextWriter@output, string text, string value) {
+        private void RenderOption(HtmlTextWriter output, string text, string value) {
             output.AddAttribute(HtmlTextWriterAttribute.Value, value);
             output.RenderBeginTag(HtmlTextWriterTag.Option);
             output.Write(text);
