@@ -69,8 +69,7 @@ namespace PromoNet {
             request.Method = "POST";
             request.ContentLength = 0;
 
-            WebResponse stream = request.GetResponse();
-            return this.Deserialize<Poll>(stream);
+            return this.Deserialize<Poll>(request.GetResponse());
         }
     }
 }
